@@ -1,0 +1,42 @@
+using System.IO.IsolatedStorage;
+using renrovex;
+using Xunit;
+
+// One class, so that the tests, which share the phone's statics, run one at a time.
+public class AppTests
+{
+    const string Beijing = "北京市东城区 100010\n北京市西城区 100032\n北京市朝阳区 100020\n北京市海淀区 100080";
+
+    [Fact]
+    public void LaunchShowsThePageAndLooksUpWhatIsTypedOrSearched()
+    {
+        var phone = new Phone();
+        Assert.Contains("txtLu: \n", phone.Press("txtLu="));
+        Assert.Contains("txtbLu: " + Beijing + "\n", phone.Press("txtLu=北京"));
+        Assert.Contains("txtbLu: " + Beijing + "\n", phone.Press("btnsearch"));
+        Assert.Contains("txtbLu: \n", phone.Press("txtLu="));
+    }
+
+    [Fact]
+    public void SearhAnswersEveryMatchInFileOrderAndNothingForNoMatch()
+    {
+        Assert.Equal("北京市海淀区 100080\n上海市黄浦区 200001\n上海市浦东新区 200120", Searh.Instcench.GetAddressPostcode("海"));
+        Assert.Equal("", Searh.Instcench.GetAddressPostcode("伦敦"));
+        Assert.Equal("", Searh.Instcench.GetAddressPostcode("100010"));
+    }
+
+    [Fact]
+    public void PersistedDataIsNullOnFirstLaunchAndKeptAcrossCloseAndLaunch()
+    {
+        IsolatedStorageFile.GetUserStoreForApplication().Remove();
+        App.PersistedData = null;
+        new Phone();
+        Assert.Null(App.PersistedData);
+
+        App.PersistedData = "kept";
+        Assert.Equal("", new Phone().Press("back"));
+        App.PersistedData = null;
+        new Phone();
+        Assert.Equal("kept", App.PersistedData);
+    }
+}
