@@ -15,8 +15,9 @@ namespace renrovex
         protected override void OnNavigatedFrom(NavigationEventArgs e)
         {
             // Runs on every navigation away, including suspension, so Deactivated always stores
-            // the latest text.
+            // the latest text, and the page's State keeps it for OnNavigatedTo.
             App.TransientData = txtLu.Text;
+            State[PageState] = txtLu.Text;
             base.OnNavigatedFrom(e);
         }
 

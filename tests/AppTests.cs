@@ -18,6 +18,17 @@ public class AppTests
     }
 
     [Fact]
+    public void TombstoningKeepsTheTypedTextAndItsAnswer()
+    {
+        var phone = new Phone();
+        phone.Press("txtLu=北京");
+        Assert.Equal("", phone.Press("start"));
+        App.TransientData = null;
+        Assert.Contains("txtLu: 北京\ntextBlock2: \ntxtbLu: " + Beijing + "\n", phone.Press("back"));
+        Assert.Equal("北京", App.TransientData);
+    }
+
+    [Fact]
     public void SearhAnswersEveryMatchInFileOrderAndNothingForNoMatch()
     {
         Assert.Equal("北京市海淀区 100080\n上海市黄浦区 200001\n上海市浦东新区 200120", Searh.Instcench.GetAddressPostcode("海"));
