@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.IsolatedStorage;
 using System.Text.Json;
 using System.Windows.Controls;
 using System.Xml.Linq;
