@@ -46,7 +46,7 @@ namespace renrovex
         private void QueryPostCode()
         {
             string str = txtLu.Text;
-            txtbLu.Text = Searh.Instcench.GetAddressPostcode(str);
+            txtbLu.Text = Search.Instance.GetAddressPostcode(str);
         }
     }
 }

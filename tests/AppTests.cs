@@ -29,11 +29,11 @@ public class AppTests
     }
 
     [Fact]
-    public void SearhAnswersEveryMatchInFileOrderAndNothingForNoMatch()
+    public void SearchAnswersEveryMatchInFileOrderAndNothingForNoMatch()
     {
-        Assert.Equal("北京市海淀区 100080\n上海市黄浦区 200001\n上海市浦东新区 200120", Searh.Instcench.GetAddressPostcode("海"));
-        Assert.Equal("", Searh.Instcench.GetAddressPostcode("伦敦"));
-        Assert.Equal("", Searh.Instcench.GetAddressPostcode("100010"));
+        Assert.Equal("北京市海淀区 100080\n上海市黄浦区 200001\n上海市浦东新区 200120", Search.Instance.GetAddressPostcode("海"));
+        Assert.Equal("", Search.Instance.GetAddressPostcode("伦敦"));
+        Assert.Equal("", Search.Instance.GetAddressPostcode("100010"));
     }
 
     [Fact]

@@ -6,15 +6,15 @@ namespace renrovex
     /// <summary>
     /// Looks addresses up in Postcodes.txt, one address and its postcode a line.
     /// </summary>
-    public class Searh
+    public class Search
     {
-        public static readonly Searh Instcench = new Searh();
+        public static readonly Search Instance = new Search();
 
         readonly string[] lines;
 
-        Searh()
+        Search()
         {
-            using (var reader = new StreamReader(typeof(Searh).Assembly.GetManifestResourceStream("Postcodes.txt")))
+            using (var reader = new StreamReader(typeof(Search).Assembly.GetManifestResourceStream("Postcodes.txt")))
                 lines = reader.ReadToEnd().Split('\n').Where(line => line.Trim() != "").ToArray();
         }
 
