@@ -45,8 +45,7 @@ namespace renrovex
 
         private void QueryPostCode()
         {
-            string str = txtLu.Text;
-            txtbLu.Text = Search.Instance.GetAddressPostcode(str);
+            txtbLu.Text = Search.Instance.GetAddressPostcode(txtLu.Text);
         }
     }
 }
